@@ -1,0 +1,16 @@
+using UnityEngine;
+using SoundGallery;
+
+public class DesertBeastA : MonoBehaviour
+{
+
+	void Start()
+	{
+		
+	}
+	
+	void Update()
+	{
+
+	}
+}

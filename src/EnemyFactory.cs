@@ -1,0 +1,60 @@
+using UnityEngine;
+
+public class EnemyFactory : MonoBehaviour {
+	
+	public Transform[] SpawnPoints;
+	public GameObject EnemyPrefab;	
+	
+	// Use this for initialization
+	void Start () {
+	
+	}
+	
+	// Update is called once per frame
+	void Update () {
+	
+	}
+	
+	public void Spawn( int count)
+	{
+		bool[] tArray = new bool[ SpawnPoints.Length];
+		int[] tIndexArray = new int[ count];
+		for( int j = 0; j < count; ++j)
+		{
+			while( true)
+			{
+				int index = Random.Range( 0, SpawnPoints.Length);
+				if( !tArray[ index])
+				{
+					tArray[ index] = true;
+					tIndexArray[ j] = index;
+					break;
+				}
+			}
+		}
+		for( int i = 0; i < count; ++i)
+		{
+			GameObject enemy = (GameObject) Instantiate( EnemyPrefab);	
+			enemy.transform.position = SpawnPoints[ tIndexArray[ i]].position;
+			enemy.transform.forward = SpawnPoints[ tIndexArray[ i]].forward;
+			AIBase ab = enemy.GetComponent<AIBase>();
+			ab.DeactiveOnStart = false;
+			ab.ForceAlert();
+		}
+	}
+	
+	
+	void OnDrawGizmos()
+	{
+		if( SpawnPoints != null)
+		{
+			int count = SpawnPoints.Length;
+			for( int i = 0; i < count; ++i)
+				if( SpawnPoints[i] != null)
+				{
+					Gizmos.color = Color.yellow;
+					Gizmos.DrawLine( transform.position, SpawnPoints[i].transform.position);
+				}
+		}
+	}
+}

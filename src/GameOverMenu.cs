@@ -1,0 +1,32 @@
+using UnityEngine;
+
+public class GameOverMenu : Menu
+{
+
+
+    // Use this for initialization
+    void Awake()
+    {
+        UpdateButtonList();
+    }
+
+    // Use this for initialization
+    void Start()
+    {
+        FadeSystem.CurrentFadeSystem.StartFadeIn(0.4f);
+        ButtonsList["BtnExit"].ButtonClicked += new Button.ButtonEvent(ExitGame);
+
+        Show();
+        int lastLevel = PlayerPrefs.GetInt("LastLevel");
+        int bestLevel = PlayerPrefs.GetInt("BestLevel");
+        ButtonsList["BtnLevel"].Text = "Level : " + lastLevel;
+        ButtonsList["BtnBestLevel"].Text = "Best Level : " + bestLevel;
+    }
+    void Update()
+    {
+    }
+    public void ExitGame()
+    {
+        Application.LoadLevel("MainMenu");
+    }
+}

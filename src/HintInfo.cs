@@ -1,0 +1,17 @@
+using UnityEngine;
+
+public class HintInfo:MonoBehaviour {
+    public Texture HintPic1;
+    public string HintText;
+    public string HintTitle;
+
+	// Use this for initialization
+	void Start () {
+	
+	}
+	
+	// Update is called once per frame
+	void Update () {
+	    
+	}
+}
