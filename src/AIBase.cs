@@ -52,7 +52,7 @@ public class AIBase : CharacterBase {
 		// The hit sphere sits one metre up and MaxHitDistance ahead. Every DamageControl inside it
 		// takes the weapon's AIDamage and gets a spark placed toward it, which is destroyed after
 		// one second.
-		List<DamageControl> c=CheckHit(transform.position+new Vector3(0,1f,0)+MaxHitDistance*transform.forward, MaxHitRadius);
+		DamageControl[] c=CheckHit(transform.position+new Vector3(0,1f,0)+MaxHitDistance*transform.forward, MaxHitRadius);
 		foreach(DamageControl e in c){
 			Vector3 dir=e.transform.position-transform.position;
 			dir.y=0;
@@ -282,7 +282,7 @@ break;
 			}
 
 	public override void FistHit(){
-		List<DamageControl> c=CheckHit(transform.position+new Vector3(0,1f,0)+MaxHitDistance*transform.forward, MaxHitRadius);
+		DamageControl[] c=CheckHit(transform.position+new Vector3(0,1f,0)+MaxHitDistance*transform.forward, MaxHitRadius);
 		foreach(DamageControl e in c){
 					// Fist hits only damage objects tagged Player. The pitch is randomised between
 					// 0.7 and 1.3 on this AudioSource and stays set for later sounds.

@@ -1,5 +1,4 @@
 using UnityEngine;
-using SoundGallery;
 
 public class DesertBeastA : MonoBehaviour
 {

@@ -1,5 +1,5 @@
 using UnityEngine;
-using SoundGallery;
+using static SoundGallery;
 
 public class Dragon : AIBase
 {

@@ -14,4 +14,10 @@ public class HintInfo:MonoBehaviour {
 	void Update () {
 	    
 	}
+
+	//the player walked in: show this hint
+	void OnTriggerEnter (Collider coll) {
+		if(coll.gameObject.tag=="Player")
+			((HintMessage)MenuControl.GeneralMenuControl.ShowMenu("HintMessage")).SetHintInfo(this);
+	}
 }

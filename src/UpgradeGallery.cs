@@ -1,0 +1,5 @@
+//number of upgrade tracks the inventory keeps
+public class UpgradeGallery
+{
+    public const int NumberOfUpgrades = 4;
+}

@@ -1,0 +1,5 @@
+//number of weapons the inventory keeps
+public class WeaponGallery
+{
+    public const int AllWeaponsLen = 10;
+}
