@@ -12,8 +12,8 @@ using Tapligh.Unity;
 public class AdPlayControl : MonoBehaviour
 {
 /// <summary>
-/// Created in Awake and filled from storage in Start, so AddGold adds to the saved gold and
-/// SaveInventory keeps the total.
+/// Created in Awake and filled from storage in Start and again before each reward, so AddGold adds
+/// to the saved gold and SaveInventory keeps the total.
 /// </summary>
 private Inventory inve;
 private static int coinnum;
@@ -122,6 +122,7 @@ public string adids;
 
 					Magnet.GetDefaultPlugin().ShowInterstitial();
 				}
+				inve.LoadInventory();
 				inve.AddGold(5);
 				inve.SaveInventory();}
 		}
@@ -132,6 +133,7 @@ public string adids;
 	/// </summary>
 	public void rewardtapligh(){
  AvailableTapligh=1; 
+				inve.LoadInventory();
 				inve.AddGold(5);
 				inve.SaveInventory();
 		}

@@ -51,7 +51,7 @@ public class MainMenu : Menu
         {
             // Runs when the ResetSave key has never been written, as on a first launch, or has
             // been set to 1. The inventory and challenges are overwritten with defaults and saved.
-            Inventory inve = new Inventory();
+            inve = new Inventory();
             inve.ResetInventory();
             inve.SaveInventory();
             ChallengeControl chc = new ChallengeControl();
