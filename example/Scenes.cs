@@ -9,18 +9,12 @@ namespace Example
     {
         public static bool Build(string name)
         {
-            if (!BuildScene(name))
-                return false;
-            //these start after the scene's menus, once a first start has reset the save
-            Make<AdPlayControl>("AdPlayControl");
-            Make<IAPControl>("IAPControl");
-            MusicPlayer music = Make<MusicPlayer>("MusicPlayer");
-            music.gameObject.AddComponent<AudioSource>().clip = Clip("Music1");
-            return true;
-        }
-
-        static bool BuildScene(string name)
-        {
+            if (name.StartsWith("Level") && int.TryParse(name.Substring(5), out int level) && level >= 1 && level <= 18)
+            {
+                Common();
+                Arena(level);
+                return true;
+            }
             switch (name)
             {
                 case "MainMenu":
@@ -70,10 +64,12 @@ namespace Example
 
         static IEnumerable<string> LevelStories { get { return StoryOfLevel.Values; } }
 
+        static GlobalContent content;
+
         //the objects every scene of the game holds
         static void Common()
         {
-            GlobalContent content = Make<GlobalContent>("GlobalContent");
+            content = Make<GlobalContent>("GlobalContent");
             content.DebugOptions = Make<DebugOptions>("DebugOptions", content.transform);
             content.Skin1 = new GUISkin { name = "Skin1" };
             content.square = Tex("square");
@@ -132,20 +128,8 @@ namespace Example
             content.Items = new Pickup[items.Length];
             for (int i = 0; i < items.Length; i++)
             {
-                Pickup pickup = Make<Pickup>("Pickup-" + items[i]);
-                pickup.ItemName = items[i];
-                pickup.Title = items[i];
-                pickup.Info = "Found on the way.";
-                pickup.ItemIcon = Tex("Icon-" + items[i]);
-                pickup.Price = prices[i];
-                pickup.MaxCount = items[i] == "Gold" ? 6 : 1;
-                pickup.MsgPrefab = message;
-                pickup.PickParticle1 = content.HealParticle1;
-                pickup.gameObject.AddComponent<Rigidbody>();
-                Box(pickup.gameObject, new Vector3(0, 0.25f, 0), 0.5f * Vector3.one, false);
-                Box(pickup.gameObject, new Vector3(0, 0.5f, 0), 1.2f * Vector3.one, true);
-                Asset(pickup.gameObject);
-                content.Items[i] = pickup;
+                content.Items[i] = Pickup(items[i], prices[i], message);
+                Asset(content.Items[i].gameObject);
             }
             content.PickUpPrefabs = content.Items.Select(p => p.gameObject).ToArray();
 
@@ -179,6 +163,12 @@ namespace Example
 
             Make<FadeSystem>("FadeSystem").Image = Tex("Black");
 
+            //made before the scene's own objects: the inventory the scene's scripts share is the last one made
+            Make<AdPlayControl>("AdPlayControl");
+            Make<IAPControl>("IAPControl");
+            MusicPlayer music = Make<MusicPlayer>("MusicPlayer");
+            music.gameObject.AddComponent<AudioSource>().clip = Clip("Music1");
+
             SoundGallery sounds = Make<SoundGallery>("SoundGallery");
             sounds.gameObject.AddComponent<AudioSource>();
             sounds.Sounds = new[] { "Menu1", "Menu2", "Menu3", "Menu4", "Menu5", "Menu6", "Swing1", "Hit1", "Land1", "Land2",
@@ -209,6 +199,24 @@ namespace Example
             foreach (Menu menu in menus)
                 Asset(menu.gameObject);
             return menus.ToArray();
+        }
+
+        //a pickup of one kind: a small solid box to lie on the ground and a larger trigger the hero walks into
+        static Pickup Pickup(string item, int price, GameObject message)
+        {
+            Pickup pickup = Make<Pickup>("Pickup-" + item);
+            pickup.ItemName = item;
+            pickup.Title = item;
+            pickup.Info = "Found on the way.";
+            pickup.ItemIcon = Tex("Icon-" + item);
+            pickup.Price = price;
+            pickup.MaxCount = item == "Gold" ? 6 : 1;
+            pickup.MsgPrefab = message;
+            pickup.PickParticle1 = content.HealParticle1;
+            pickup.gameObject.AddComponent<Rigidbody>();
+            Box(pickup.gameObject, new Vector3(0, 0.25f, 0), 0.5f * Vector3.one, false);
+            Box(pickup.gameObject, new Vector3(0, 0.5f, 0), 1.2f * Vector3.one, true);
+            return pickup;
         }
 
         static MainMenu MainMenu()

@@ -163,8 +163,6 @@ Boxs that enemies and hero should push. (for exampte barrel or vase)
 		{
 		case GameStates.GameOver:
 
-            TaplighInterface.Instance.ShowAd("YOUR_TAPLIGH_INTERSTITIAL_UNIT_TOKEN");
-            
 			if ((Time.time) > this.StateStartTime + 3.0f) 
 			{	
 				if (!GlobalContent.MainGlobalContent.CurrentLevel.ResetOnDeath)
@@ -236,6 +234,7 @@ Boxs that enemies and hero should push. (for exampte barrel or vase)
         Joystick.GeneralJoystick.gameObject.SetActive(false);
         CameraControl.MainCamera.StartState(CameraStates.StayOnPoint);
         this.StartState(GameStates.GameOver);
+        TaplighInterface.Instance.ShowAd("YOUR_TAPLIGH_INTERSTITIAL_UNIT_TOKEN");
     }
     public void SpawnPlayer()
     {

@@ -95,6 +95,8 @@ namespace UnityEngine
             components.Add(c);
             if (c is MonoBehaviour b)
                 Host.behaviours.Add(b);
+            if (c is Collider collider)
+                Physics.all.Add(collider);
             return c;
         }
     }

@@ -190,6 +190,8 @@ namespace UnityEngine
                 {
                     if (c is MonoBehaviour b)
                         behaviours.Remove(b);
+                    if (c is Collider collider)
+                        Physics.all.Remove(collider);
                     c.destroyed = true;
                 }
             }
@@ -198,6 +200,8 @@ namespace UnityEngine
                 c.gameObject.components.Remove(c);
                 if (c is MonoBehaviour b)
                     behaviours.Remove(b);
+                if (c is Collider collider)
+                    Physics.all.Remove(collider);
             }
             obj.destroyed = true;
         }

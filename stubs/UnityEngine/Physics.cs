@@ -83,6 +83,8 @@ namespace UnityEngine
         const float FixedStep = 0.02f, ContactTolerance = 0.01f;
         const int DefaultRaycastLayers = ~(1 << 2); // all but Unity's "Ignore Raycast" layer
 
+        // every collider attached to an object, in creation order
+        internal static readonly List<Collider> all = new List<Collider>();
         static readonly HashSet<(Collider, Collider)> ignored = new HashSet<(Collider, Collider)>();
         static HashSet<(Collider, Collider)> touching = new HashSet<(Collider, Collider)>();
         static HashSet<(Collider, Collider)> inside = new HashSet<(Collider, Collider)>();
@@ -153,7 +155,7 @@ namespace UnityEngine
         {
             List<Collider> colliders = Colliders(-1);
             Rigidbody[] bodies = colliders.Select(c => c.body).ToArray();
-            foreach (Rigidbody rb in Host.objects.Where(g => !g.asset && g.activeInHierarchy).SelectMany(g => g.components.OfType<Rigidbody>()).ToArray())
+            foreach (Rigidbody rb in colliders.Select(c => c.body).Where(b => b != null && b.gameObject.activeInHierarchy).Distinct().ToArray())
             {
                 if (rb.isKinematic)
                     continue;
@@ -223,6 +225,9 @@ namespace UnityEngine
             float into = Vector3.Dot(rb.velocity, n);
             if (into < 0)
                 rb.velocity -= into * n;
+            // a body that falls under the engine's gravity and rests on something slows down by friction
+            if (rb.useGravity && n.y > 0)
+                rb.velocity = new Vector3(0.9f * rb.velocity.x, rb.velocity.y, 0.9f * rb.velocity.z);
         }
 
         // overlap of two boxes on each axis (negative: the gap between them)
@@ -238,7 +243,11 @@ namespace UnityEngine
 
         static List<Collider> Colliders(int layerMask)
         {
-            return Host.objects.Where(g => (layerMask & 1 << g.layer) != 0).SelectMany(g => g.components.OfType<Collider>()).Where(c => c.Live).ToList();
+            var found = new List<Collider>(all.Count);
+            foreach (Collider c in all)
+                if ((layerMask & 1 << c.gameObject.layer) != 0 && c.Live)
+                    found.Add(c);
+            return found;
         }
 
         // slab test: distance to where the ray enters the box, and that face's normal
