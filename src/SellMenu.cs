@@ -82,14 +82,11 @@ public class SellMenu : Menu
 			//check whether selected item is armor or weapon or not and update things accordingly
             if (items[itemNum] >= 50)
             {
-                if (inv.Gold >= GlobalContent.MainGlobalContent.ArmorPartPrefabs[items[itemNum] - 50].Price)
-                {
                     inv.ArmorParts[items[itemNum] - 50] = false;
                     inv.Gold += GlobalContent.MainGlobalContent.ArmorPartPrefabs[items[itemNum] - 50].Price;
                     itemNum = 0;
                     UpdateMenu();
                     inv.SaveInventory();
-                }
             }
             else if (items[itemNum] >= 30)
             {
