@@ -87,7 +87,7 @@ namespace Example
                 level.LevelID = i;
                 level.LevelImage = Tex("LevelImage" + (i + 1));
                 level.StoryName = StoryOfLevel.ContainsKey(i + 1) ? StoryOfLevel[i + 1] : string.Empty;
-                level.RewardWeapon = i % 3 == 1 ? 1 + i / 3 : -1;
+                level.RewardWeapon = i % 3 == 1 ? new[] { 1, 2, 7, 9 }[i / 3 % 4] : -1;
                 level.ResetOnDeath = i % 4 == 3;
                 content.LevelInfos[i] = level;
             }
@@ -173,7 +173,7 @@ namespace Example
             sounds.gameObject.AddComponent<AudioSource>();
             sounds.Sounds = new[] { "Menu1", "Menu2", "Menu3", "Menu4", "Menu5", "Menu6", "Swing1", "Hit1", "Land1", "Land2",
                 "AirStomp2", "FlameProjectile1", "CharPain2", "Eat1", "Lever1", "Lever2", "BladeCut3", "DragonSound1",
-                "DragonSound2", "FireBurn1", "Wind1", "Bird1" }.Select(Clip).ToArray();
+                "DragonSound2", "FireBurn1" }.Select(Clip).ToArray();
 
         }
 
