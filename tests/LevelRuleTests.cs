@@ -237,4 +237,35 @@ public class LevelRuleTests : LevelTest
         Press("Pause");
         Assert.Equal(0, Time.timeScale);
     }
+    [Fact]
+    public void Sheep_GrazeWhileTheHeroIsAway_AndFleeWhenHeComesClose()
+    {
+        Play(1);
+        Sheep sheep = Host.Objects.Select(o => o.GetComponent<Sheep>()).First(x => x != null && !(x is GuideSheep));
+        Driver.Wait(1.5f);
+        Assert.Equal(CharacterStates.Bored, sheep.CharState);
+
+        //up a little, then left and up toward the two grazing sheep
+        Hold(KeyCode.UpArrow, 0.5f);
+        Hold(KeyCode.LeftArrow, 2.2f);
+        float before = 0;
+        for (int i = 0; i < 20 && sheep.ai_state != AIStates.alert_move_to_radius; i++)
+        {
+            before = Vector3.Distance(sheep.transform.position, Rostam.transform.position);
+            Hold(sheep.transform.position.z > Rostam.transform.position.z + 1 ? KeyCode.UpArrow : KeyCode.LeftArrow, 0.2f);
+        }
+        Assert.Equal(AIStates.alert_move_to_radius, sheep.ai_state);
+        Driver.Wait(0.5f);
+        Assert.True(Vector3.Distance(sheep.transform.position, Rostam.transform.position) > before);
+    }
+
+    [Fact]
+    public void Flame_BurnsTheHeroStandingInIt()
+    {
+        Play(1);
+        Hold(KeyCode.UpArrow, 0.6f);
+        Hold(KeyCode.LeftArrow, 1.5f);
+        Hold(KeyCode.UpArrow, 0.9f);
+        Assert.True(Rostam.damage.Damage < 9);
+    }
 }
