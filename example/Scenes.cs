@@ -34,7 +34,7 @@ namespace Example
                     StoryViewer viewer = Menu<StoryViewer>("StoryViewer", "BtnSkip");
                     viewer.Background = Tex("StoryBackground");
                     List<StoryInfo> stories = new List<StoryInfo>();
-                    foreach (string story in LevelStories.Concat(new[] { "Story-End" }))
+                    foreach (string story in StoryOfLevel.Values.Concat(new[] { "Story-End" }))
                     {
                         StoryInfo info = Make<StoryInfo>(story, viewer.transform);
                         info.images = new[] { Tex(story + "-1"), Tex(story + "-2") };
@@ -61,8 +61,6 @@ namespace Example
         {
             { 1, "Story-Begin" }, { 4, "Story-Div" }, { 7, "Story-Dragon" }, { 12, "Story-Witch" }, { 16, "Story-Last" }
         };
-
-        static IEnumerable<string> LevelStories { get { return StoryOfLevel.Values; } }
 
         static GlobalContent content;
 
