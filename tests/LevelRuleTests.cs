@@ -65,6 +65,25 @@ public class LevelRuleTests : LevelTest
         Assert.Equal(10, Rostam.damage.Damage);
     }
 
+    //the hero pushes the box only while he walks into it: let go of the key and he stands, free to aim and throw a dagger
+    [Fact]
+    public void PushBox_IsPushedOnlyWhileTheHeroWalksIntoIt()
+    {
+        Play(1, ("InvItemCount4", 3));
+        Vector3 box = Named<PushBox>("PushBox").transform.position;
+        Hold(KeyCode.RightArrow, 2.5f, 1);
+        Assert.True(Named<PushBox>("PushBox").transform.position.x > box.x + 1);
+
+        Vector3 stood = Rostam.transform.position;
+        Driver.Wait(1);
+        Assert.True(Vector3.Distance(stood, Rostam.transform.position) < 0.001f);
+        Assert.NotEqual(CharacterStates.Run, Rostam.CharState);
+
+        int daggers = Inventory.PlayerInventory.ItemCount[4];
+        Hold(KeyCode.C, 0.5f, 1);
+        Assert.Equal(daggers - 1, Inventory.PlayerInventory.ItemCount[4]);
+    }
+
     [Fact]
     public void Beasts_AHitOneIsAlertedAlone_TakesAnAttackSlotWhenItClosesIn_AndGivesItBackWhenKilled()
     {

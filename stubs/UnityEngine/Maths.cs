@@ -73,12 +73,11 @@ namespace UnityEngine
 
         public static float Distance(Vector3 a, Vector3 b) { return (a - b).magnitude; }
 
-        // Degrees between the two directions, 0..180; 0 when either is (nearly) zero.
+        // Degrees between the two directions, 0..180, as Unity 4 gives it: the arc cosine of the dot product of the
+        // normalized vectors, so 90 when either is (nearly) zero and normalizes to zero.
         public static float Angle(Vector3 from, Vector3 to)
         {
-            double d = Math.Sqrt((double)from.sqrMagnitude * to.sqrMagnitude);
-            if (d < 1e-15) return 0;
-            double c = Math.Max(-1.0, Math.Min(1.0, Dot(from, to) / d));
+            double c = Math.Max(-1.0, Math.Min(1.0, Dot(from.normalized, to.normalized)));
             return (float)(Math.Acos(c) * 180.0 / Math.PI);
         }
 
