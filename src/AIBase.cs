@@ -32,6 +32,8 @@ public class AIBase : CharacterBase {
 	[HideInInspector]
 	public Vector3 TargetMovePosition;
 	protected Vector3 AttackDirection=Vector3.zero;
+	// True while this enemy holds one of GameControl's attack slots.
+	protected bool AttackSlot;
 
 
 	public PathPoint NextPathPoint;
@@ -49,11 +51,12 @@ public class AIBase : CharacterBase {
 		BestAttackTarget=Hero.MainHero.transform;
 		}
 	public override void WeaponHit(){
-		// The hit sphere sits one metre up and MaxHitDistance ahead. Every DamageControl inside it
-		// takes the weapon's AIDamage and gets a spark placed toward it, which is destroyed after
-		// one second.
+		// The hit sphere sits one metre up and MaxHitDistance ahead. Every DamageControl tagged
+		// Player inside it takes the weapon's AIDamage and gets a spark placed toward it, which is
+		// destroyed after one second.
 		DamageControl[] c=CheckHit(transform.position+new Vector3(0,1f,0)+MaxHitDistance*transform.forward, MaxHitRadius);
 		foreach(DamageControl e in c){
+			if(e.gameObject.tag!="Player") continue;
 			Vector3 dir=e.transform.position-transform.position;
 			dir.y=0;
 			dir.Normalize();
@@ -123,12 +126,12 @@ public class AIBase : CharacterBase {
 		dirn.Normalize();
 		switch(ai_state){
 			case AIStates.alert_move_to_radius:
-				// The goal is the point 8 units from the enemy on this character's side, so it
-				// either backs away or approaches until it reaches that ring.
+				// The goal is the point 5 units from the enemy on this character's side, so it
+				// approaches until it reaches that ring.
 				Vector3 pointPos=transform.position-CurrentEnemy.transform.position;
 				pointPos.y=0;
 				pointPos.Normalize();
-				pointPos=CurrentEnemy.transform.position+pointPos*8f;
+				pointPos=CurrentEnemy.transform.position+pointPos*5f;
 				Vector3 dir1=pointPos-transform.position;
 				dir1.y=0;
 				dir1.Normalize();
@@ -139,8 +142,7 @@ public class AIBase : CharacterBase {
 				
 				
 				
-					// Starts holding position once within 5 units, so when it approaches from
-					// outside it stops short of the 8-unit ring.
+					// Starts holding position once within 5 units, on reaching the ring.
 					if(Distance<=5){
 						Random.seed++;
 						ActionDelay=Random.Range(1f,2f);
@@ -161,6 +163,7 @@ public class AIBase : CharacterBase {
 				// attacking.
 				if(Time.time>AIStateStartTime+ActionDelay && !GameControl.MainGameControl.EnoughEnemyAttacking()){
 						GameControl.MainGameControl.AttackingEnemyCount++;
+						AttackSlot=true;
 						StartAIState(AIStates.alert_get_close);
 					}
 				else if(AIStateWaitedFor(1)){
@@ -226,6 +229,7 @@ public class AIBase : CharacterBase {
 					// repositioning.
 					if(Time.time>AIStateStartTime+2){
 						GameControl.MainGameControl.AttackingEnemyCount--;
+						AttackSlot=false;
 						StartAIState(AIStates.alert_move_to_radius);
 					}
 				
@@ -326,9 +330,11 @@ break;
 			
 			}
 		public virtual void ForceEndAlert(){     //lose sight of the player
-			// Each call decrements AttackingEnemyCount, returns to idle_wait and removes this
+			// Gives back the attack slot if it holds one, returns to idle_wait and removes this
 			// enemy from AlertedEnemies if it is listed there.
-			GameControl.MainGameControl.AttackingEnemyCount--;
+			if(AttackSlot)
+				GameControl.MainGameControl.AttackingEnemyCount--;
+			AttackSlot=false;
 			Alert=false;
 			StartAIState(AIStates.idle_wait);
 			

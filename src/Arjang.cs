@@ -601,6 +601,7 @@ public class Arjang : AIBase
 	{
 		foreach(DamageControl h in CheckHit(transform.position + new Vector3(0, 1.0f, 0) + MaxHitDistance*transform.forward, MaxHitRadius))
 		{
+			if(h.gameObject.tag != "Player") continue;
 			Vector3 dir = h.transform.position - transform.position;
 			dir.y = 0;
 			dir.Normalize();

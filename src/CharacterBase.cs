@@ -553,6 +553,10 @@ public class CharacterBase : MonoBehaviour
 					StartAnimation("RostamWalk1", 0.2f, 0.3f);	
 					StartAnimation("RostamPushObj1", 0.2f, 0.1f);	
 				}
+				else if(character.ToggleWalk)
+				{
+					StartAnimation("RostamWalk1", 0.2f, 0.4f);	
+				}
 				else
 				{
 					StartAnimation("RostamRun1", 0.2f, 0.4f);	
@@ -1088,6 +1092,7 @@ public class CharacterBase : MonoBehaviour
 	
 	public void GiveWeapon (GameObject wpn)
 	{
+		if(CurrentWeapon != null) Destroy(CurrentWeapon.gameObject);
 		GameObject t = (GameObject)Instantiate(wpn);
 		CurrentWeapon = t.GetComponent<Weapon>();
 		CurrentWeapon.transform.localScale = transform.localScale.x*Vector3.one;

@@ -74,7 +74,7 @@ public class CharacterPhysics : MonoBehaviour
 
 		RaycastHit hit;
 
-		if(Physics.Raycast(new Ray(transform.position + new Vector3(0f,1f,0f), MaxFrontCheckDistance*transform.forward), out hit, 3f))
+		if(Physics.Raycast(new Ray(transform.position + new Vector3(0f,1f,0f), transform.forward), out hit, MaxFrontCheckDistance))
 		{
 			FrontPoint = hit.point;
 			FrontObject = hit.collider.gameObject;

@@ -17,6 +17,8 @@ public class EnemyFactory : MonoBehaviour {
 	
 	public void Spawn( int count)
 	{
+		if( count > SpawnPoints.Length)
+			count = SpawnPoints.Length;
 		bool[] tArray = new bool[ SpawnPoints.Length];
 		int[] tIndexArray = new int[ count];
 		for( int j = 0; j < count; ++j)

@@ -88,7 +88,7 @@ public class JungleBeastA : AIBase
             }
             break;
         case CharacterStates.Shout:
-            r = UnityEngine.Random.Range(0, 2);
+            r = UnityEngine.Random.Range(0, 3);
             switch(r)
             {
             case 0:
@@ -482,7 +482,8 @@ public class JungleBeastA : AIBase
                 UnityEngine.Random.seed++;
                 ActionDelay = UnityEngine.Random.Range(0.5f,1f);
                 StartAIState(AIStates.alert_get_close);
-                GameControl.MainGameControl.AttackingEnemyCount++;
+                if (!AttackSlot) GameControl.MainGameControl.AttackingEnemyCount++;
+                AttackSlot = true;
 
             } else
             {

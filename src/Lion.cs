@@ -164,7 +164,7 @@ public class Lion : AIBase
 				if (AIStateWaitedFor(6f) || dis >= 4f)
 				{
 					TargetMovePosition = transform.position - 5f*diff;
-					StartAIState(AIStates.alert_wait);
+					StartAIState(AIStates.alert_move_to_radius);
 				}
 			}
 			

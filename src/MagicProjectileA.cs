@@ -46,6 +46,7 @@ public class MagicProjectileA : MonoBehaviour {
 			Destroy(HitParticle1,2f);
 			
 			Destroy(gameObject);
+			break;
 		}
 			
 		transform.position+=Time.deltaTime*speed*forward;

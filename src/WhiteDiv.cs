@@ -849,6 +849,7 @@ public class WhiteDiv : AIBase
         DamageControl[] dcs = CheckHit(transform.position + new Vector3(0, 1, 0) + MaxHitDistance * transform.forward, MaxHitRadius);
         foreach (DamageControl dc in dcs)
         {
+            if (dc.gameObject.tag != "Player") continue;
             Vector3 dir = dc.transform.position - transform.position;
             dir.y = 0;
             dir.Normalize();

@@ -175,7 +175,7 @@ public class Witch : AIBase
                         g.transform.position = transform.position + new Vector3(0, 1, 0);
 
                         gameObject.SetActive(false);
-                        audio.PlayOneShot(SoundGallery.MainSoundGallery.SoundList["FlameProjectile1"]);
+                        SoundGallery.PlaySound("FlameProjectile1");
                     }
                     break;
                 }
@@ -330,6 +330,13 @@ public class Witch : AIBase
 
     public Transform FindBestPointToMove()
     {
+        //null when each point is the last one used or lies within 10 units of the hero
+        int free = 0;
+        for (int j = 0; j < MovePoints.Length; j++)
+            if (j != lastPoint && Vector3.Distance(MovePoints[j].position, Hero.MainHero.transform.position) >= 10)
+                free++;
+        if (free == 0)
+            return null;
         //random number
         while (true)
         {
@@ -352,7 +359,8 @@ public class Witch : AIBase
         tp.transform.position = transform.position + new Vector3(0, 1, 0);
         Destroy(tp, 3);
         Transform target = FindBestPointToMove();
-        transform.position = target.position;
+        if (target != null)
+            transform.position = target.position;
         tp = Instantiate(TeleportParticle1) as GameObject;
         tp.transform.position = transform.position + new Vector3(0, 1, 0);
         Destroy(tp, 3);

@@ -98,13 +98,18 @@ public class LevelRuleTests : LevelTest
         Driver.Wait(5.5f);
         Assert.True(Vector3.Distance(beasts[0].transform.position, Rostam.transform.position) < 3);
         Assert.Equal(1, Game.AttackingEnemyCount);
-        Hit(beasts[0], 5);
-        Assert.Empty(Game.AlertedEnemies);
-        Assert.Equal(0, Game.AttackingEnemyCount);
 
-        //one killed before it ever closed in has no slot to give back: the count stays at zero
+        //rounds of attacks keep the one slot it took
+        Driver.Wait(6);
+        Assert.Equal(1, Game.AttackingEnemyCount);
+
+        //one killed before it ever closed in has no slot to give back: the count stays at one
         Hit(beasts[1], 5);
         Driver.Wait(0.1f);
+        Assert.Equal(new AIBase[] { beasts[0] }, Game.AlertedEnemies);
+        Assert.Equal(1, Game.AttackingEnemyCount);
+
+        Hit(beasts[0], 5);
         Assert.Empty(Game.AlertedEnemies);
         Assert.Equal(0, Game.AttackingEnemyCount);
     }
@@ -130,6 +135,43 @@ public class LevelRuleTests : LevelTest
         Assert.NotEqual(AIStates.alert_rest, boss.ai_state);
         Hit(boss, 5);
         Assert.Equal(rests, boss.ai_state == AIStates.alert_rest);
+    }
+
+    //Arjang's sword hits the hero beside a beast of his and spares the beast; with one spawn point, two reinforcements called
+    //come as one
+    [Fact]
+    public void Arjang_SwordSparesHisOwnBeasts_AndNoMoreReinforcementsComeThanSpawnPoints()
+    {
+        Play(3);
+        Arjang arjang = Find<Arjang>();
+        JungleBeastA beast = Find<JungleBeastA>();
+        Transform at = arjang.transform;
+        beast.transform.position = at.position + at.forward + 0.6f * at.right;
+        Rostam.transform.position = at.position + at.forward - 0.6f * at.right;
+        float life = beast.damage.Damage;
+        arjang.StartState(CharacterStates.AttackWpn1);
+        Driver.Wait(0.4f);
+        Assert.True(Rostam.damage.Damage < 10);
+        Assert.Equal(life, beast.damage.Damage);
+
+        arjang.EnmFactory.SpawnPoints = new[] { arjang.EnmFactory.SpawnPoints[0] };
+        arjang.damage.Damage = 11;
+        int beasts = Count<JungleBeastA>();
+        Hit(arjang, 2);
+        Assert.Equal(beasts + 1, Count<JungleBeastA>());
+    }
+
+    //a witch in a level with no points to teleport to stays where she is
+    [Fact]
+    public void Witch_WithNoPointToTeleportTo_StaysWhereSheIs()
+    {
+        Play(6);
+        Witch witch = Find<Witch>();
+        witch.MovePoints = new Transform[0];
+        Vector3 at = witch.transform.position;
+        Driver.Wait(6.5f);
+        Assert.Equal(AIStates.alert_attack, witch.ai_state);
+        Assert.True(Vector3.Distance(at, witch.transform.position) < 0.1f);
     }
 
     [Fact]
