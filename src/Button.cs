@@ -114,6 +114,7 @@ public class Button : MonoBehaviour {
 				else if( Hover)
 				{
 					Clicked = true;
+					e();
 					Hover = false;
 				}
 			}

@@ -188,7 +188,9 @@ Boxs that enemies and hero should push. (for exampte barrel or vase)
 		}
 		//End HandleLevelState
 
-        //Fps
+        //Fps, not sampled while the game is paused
+        if (Time.deltaTime == 0)
+            return;
         FpsSum += (int)(1.0f / Time.deltaTime);
         DeltaSum += Time.deltaTime;
         FrameCount++;

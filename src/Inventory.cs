@@ -127,7 +127,7 @@ public class Inventory {
             Weapons[i] = PlayerPrefs.GetInt("Weapons" + i) == 1;
             WeaponsLevel[i] = PlayerPrefs.GetInt("WeaponsLevel" + i);
 
-            WeaponInStore[i] = true;
+            WeaponInStore[i] = PlayerPrefs.GetInt("WeaponInStore" + i) == 1;
         }
 
 

@@ -67,6 +67,11 @@ public class JoystickButton : MonoBehaviour {
 		if(Input.GetKey(KeyboardKey))
 		{
 			Hold=true;
+			if(!PreHold)
+			{
+				Pressed=true;
+				PreHold=true;
+			}
 		}
 		
 		if(Hold)

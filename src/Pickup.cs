@@ -20,7 +20,7 @@ public class Pickup : MonoBehaviour {
 	// Use this for initialization
 	void Start () {
 		CreateTime=Time.time;
-		Count=Random.Range(MinCount,MaxCount);
+		Count=Random.Range(MinCount,MaxCount+1);
 	}
 	
 	// Update is called once per frame

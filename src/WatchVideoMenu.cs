@@ -33,7 +33,6 @@ public class WatchVideoMenu : MainMenu
 
     public void TaplighShowVideo()
     {
-        TaplighAdCompletelyShowed();
         TaplighInterface.Instance.OnShowAdListener = checkTapligh;
         TaplighInterface.Instance.ShowAd("YOUR_TAPLIGH_VIDEO_UNIT_TOKEN");
     }
@@ -61,7 +60,6 @@ public class WatchVideoMenu : MainMenu
                 break;
             case ShowAdResult.AD_CLICKED:
                 Debug.Log("UNITY :  SHOW AD RESULT : AD CLICKED");                
-                TaplighAdCompletelyShowed();
                 break;
             case ShowAdResult.AD_IMAGE_CLOSED:
                 Debug.Log("UNITY :  SHOW AD RESULT : AD IMAGE CLOSED");

@@ -86,13 +86,13 @@ public class JobTests : GameTest
         Press("BtnCombat");
         ToPregame();
         Press("BtnBuy");
-        Press("Weapon5");
+        Press("Weapon1");
         Assert.Equal("Meat", Btn("WeaponTitle").Text);
         Assert.Equal("5", Btn("Price").Text);
         Press("BtnBuy");
         Assert.Equal(0, Saved("Gold"));
         Assert.Equal(1, Saved("InvItemCount1"));
-        Assert.Equal("1", Btn("Weapon5").Text);
+        Assert.Equal("1", Btn("Weapon1").Text);
     }
 
     [Fact]
@@ -116,7 +116,7 @@ public class JobTests : GameTest
         Start();
         Press("BtnCombat", 3);
         ToPregame();
-        Buy("Weapon7");
+        Buy("Weapon3");
         Press("BtnUpgrade");
         Press("FistChain1");
         Assert.Equal("1", Btn("Price").Text);
@@ -132,7 +132,7 @@ public class JobTests : GameTest
         Start();
         Press("BtnCombat", 2);
         ToPregame();
-        Buy("Weapon6");
+        Buy("Weapon2");
         Press("BtnUpgradeWpn");
         Assert.Equal("Copper Sword", Btn("WeaponTitle").Text);
         Press("BtnUpgrade");

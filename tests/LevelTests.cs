@@ -332,8 +332,15 @@ public class LevelTests : LevelTest
         Hit(Rostam, 4);
         Press("AddLife");
         Assert.Equal(0, Time.timeScale);
+
+        //no ad to show, no heal
+        System.Environment.SetEnvironmentVariable("TAPLIGH_RESULT", "NO_AD_READY");
         Press("WatchVideoBtn");
-        Assert.Equal(1, PrintedCount("ad asked for: tapligh"));
+        Assert.Equal(6, Rostam.damage.Damage);
+        System.Environment.SetEnvironmentVariable("TAPLIGH_RESULT", null);
+
+        Press("WatchVideoBtn");
+        Assert.Equal(2, PrintedCount("ad asked for: tapligh"));
         Assert.True(Rostam.damage.Damage > 6);
         Press("Resume");
         Assert.Equal(1, Time.timeScale);

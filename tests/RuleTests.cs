@@ -44,9 +44,10 @@ public class RuleTests : GameTest
     }
 
     [Fact]
+    //the saved game holds the copper sword, and a level's reward has put the iron sword, and it alone, in the store
     public void Shops_TooLittleGoldBuysNothing_AndConsumablesStayListed()
     {
-        Start();
+        Start("MainMenu", ("ResetSave", 0), ("Weapons0", 1), ("WeaponInStore1", 1));
         Press("BtnCombat");
         ToPregame();
         Press("BtnBuy");
@@ -55,11 +56,11 @@ public class RuleTests : GameTest
         Press("BtnBuy");
         Assert.Equal(0, Saved("Weapons1"));
         Assert.Equal(5, Saved("Gold"));
-        Press("Weapon5");
+        Press("Weapon2");
         Press("BtnBuy", 2);
         Assert.Equal(1, Saved("InvItemCount1"));
         Assert.Equal(0, Saved("Gold"));
-        Assert.Equal("Icon-Meat", Btn("Weapon5").Image.name);
+        Assert.Equal("Icon-Meat", Btn("Weapon2").Image.name);
         Press("BtnBack");
 
         Press("BtnSell");
@@ -74,14 +75,14 @@ public class RuleTests : GameTest
     [Theory]
     [InlineData(false, null)]
     [InlineData(true, "Icon-Helmet")]
-    public void Buy_ListsArmourPartsOnlyWithTheArmourPack(bool paid, string ninthSlot)
+    public void Buy_ListsArmourPartsOnlyWithTheArmourPack(bool paid, string fifthSlot)
     {
         if (paid)
             Soomla.Store.StoreInventory.Balances["RostamPack_3"] = 1;
         Start();
         ToPregame();
         Press("BtnBuy");
-        Assert.Equal(ninthSlot, Btn("Weapon9").Image?.name);
+        Assert.Equal(fifthSlot, Btn("Weapon5").Image?.name);
     }
 
     [Fact]
@@ -90,7 +91,7 @@ public class RuleTests : GameTest
         Start();
         Press("BtnCombat", 9);
         ToPregame();
-        Buy("Weapon7", 3);
+        Buy("Weapon3", 3);
         Press("BtnUpgrade");
         Assert.True(Btn("Health2").InActive);
         Press("BtnUpgrade");
@@ -115,7 +116,7 @@ public class RuleTests : GameTest
         Start();
         Press("BtnCombat", 22);
         ToPregame();
-        Buy("Weapon6", 11);
+        Buy("Weapon2", 11);
         Press("BtnUpgradeWpn");
         Press("BtnUpgrade", 11);
         Assert.Equal(10, Saved("WeaponsLevel0"));
@@ -229,7 +230,7 @@ public class RuleTests : GameTest
         Start();
         Press("BtnCombat", 12);
         ToPregame();
-        Buy("Weapon9");
+        Buy("Weapon5");
         Press("BtnSell");
         Press("Weapon6");
         Assert.Equal("Helmet", Btn("WeaponTitle").Text);
