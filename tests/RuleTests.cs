@@ -43,8 +43,8 @@ public class RuleTests : GameTest
         Assert.Equal(0, Saved("LevelEnded"));
     }
 
-    [Fact]
     //the saved game holds the copper sword, and a level's reward has put the iron sword, and it alone, in the store
+    [Fact]
     public void Shops_TooLittleGoldBuysNothing_AndConsumablesStayListed()
     {
         Start("MainMenu", ("ResetSave", 0), ("Weapons0", 1), ("WeaponInStore1", 1));
