@@ -40,12 +40,12 @@ public class Arjang : AIBase
 		
 		for(int i=1;i<5;i++)
 		{	
-			GameObject wpn = (GameObject)Instantiate(GlobalContent.MainGlobalContent.ArmorPartPrefabs[i].gameObject);
+			GameObject armor = (GameObject)Instantiate(GlobalContent.MainGlobalContent.ArmorPartPrefabs[i].gameObject);
 			Transform armbone = transform.Find(ArmorBoneNames[i]);
-			wpn.transform.position = armbone.position;
-			wpn.transform.rotation = transform.rotation;
-			wpn.transform.localScale = transform.localScale;
-			wpn.transform.parent = armbone;
+			armor.transform.position = armbone.position;
+			armor.transform.rotation = transform.rotation;
+			armor.transform.localScale = transform.localScale;
+			armor.transform.parent = armbone;
 		}
 	}
 	
@@ -546,12 +546,12 @@ public class Arjang : AIBase
 		float currDamage = damage.Damage/damage.MaxDamage;
 		float lastDamage = damage.LastDamage/damage.MaxDamage;
 		
-		float[] leveltrleshold = {0.2f, 0.3f, 0.5f, 0.7f, 0.9f};
+		float[] thresholds = {0.2f, 0.3f, 0.5f, 0.7f, 0.9f};
 		int[] enemycount = {2, 2, 2, 1, 1};
 		
 		for(int i=0;i<5;i++)
 		{
-			if(currDamage <= leveltrleshold[i] && lastDamage > leveltrleshold[i])
+			if(currDamage <= thresholds[i] && lastDamage > thresholds[i])
 			{
 				EnmFactory.Spawn(enemycount[i]);
 				break;

@@ -18,10 +18,10 @@ public class BladeDamage : MonoBehaviour
 	
 		}
 		void OnCollisionEnter (Collision collision) {
-		DamageControl enemy1=collision.gameObject.GetComponent<DamageControl>();
-		if(enemy1!=null){
+		DamageControl damageControl=collision.gameObject.GetComponent<DamageControl>();
+		if(damageControl!=null){
 
-enemy1.ApplyDamage(4f, transform.position,Vector3.zero, DamageTypes.Force);
+damageControl.ApplyDamage(4f, transform.position,Vector3.zero, DamageTypes.Force);
 				collision.gameObject.SendMessage("ForceShock", SendMessageOptions.DontRequireReceiver);
 				if(collision.contacts.Length>0){
 						GameObject spark1=(GameObject)Instantiate(GlobalContent.MainGlobalContent.HitSparkPrefab1);

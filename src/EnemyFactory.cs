@@ -19,17 +19,17 @@ public class EnemyFactory : MonoBehaviour {
 	{
 		if( count > SpawnPoints.Length)
 			count = SpawnPoints.Length;
-		bool[] tArray = new bool[ SpawnPoints.Length];
-		int[] tIndexArray = new int[ count];
+		bool[] taken = new bool[ SpawnPoints.Length];
+		int[] chosen = new int[ count];
 		for( int j = 0; j < count; ++j)
 		{
 			while( true)
 			{
 				int index = Random.Range( 0, SpawnPoints.Length);
-				if( !tArray[ index])
+				if( !taken[ index])
 				{
-					tArray[ index] = true;
-					tIndexArray[ j] = index;
+					taken[ index] = true;
+					chosen[ j] = index;
 					break;
 				}
 			}
@@ -37,8 +37,8 @@ public class EnemyFactory : MonoBehaviour {
 		for( int i = 0; i < count; ++i)
 		{
 			GameObject enemy = (GameObject) Instantiate( EnemyPrefab);	
-			enemy.transform.position = SpawnPoints[ tIndexArray[ i]].position;
-			enemy.transform.forward = SpawnPoints[ tIndexArray[ i]].forward;
+			enemy.transform.position = SpawnPoints[ chosen[ i]].position;
+			enemy.transform.forward = SpawnPoints[ chosen[ i]].forward;
 			AIBase ab = enemy.GetComponent<AIBase>();
 			ab.DeactiveOnStart = false;
 			ab.ForceAlert();

@@ -40,11 +40,11 @@ public class GuideSheep : Sheep
 		
 		Vector3 TargetPosition = CurrentEnemy.transform.position - transform.position;
 
- 		float DistanceToTarget = TargetPosition.y;
+ 		float HeightToTarget = TargetPosition.y;
 
  		TargetPosition.y = 0;
       
-      	float DistanceToTarget2 = TargetPosition.magnitude;
+      	float DistanceToTarget = TargetPosition.magnitude;
       
 	  	Vector3 TargetDirection = TargetPosition;
 	  	TargetDirection.y = 0;
@@ -55,7 +55,7 @@ public class GuideSheep : Sheep
 		{
 		case AIStates.idle_wait:
 			character.LookDirection = TargetPosition;
-			if(!CurrentEnemy.damage.Dead && DistanceToTarget2 <= 7f && DistanceToTarget <= 2f)
+			if(!CurrentEnemy.damage.Dead && DistanceToTarget <= 7f && HeightToTarget <= 2f)
 			{
 				StartAIState(AIStates.idle_follow_path);
 					
@@ -70,7 +70,7 @@ public class GuideSheep : Sheep
 			
 			case AIStates.idle_job:
 			character.LookDirection = TargetPosition;
-			if(!CurrentEnemy.damage.Dead && DistanceToTarget2 <= 7f)
+			if(!CurrentEnemy.damage.Dead && DistanceToTarget <= 7f)
 			{
 				StartAIState(AIStates.idle_follow_path);
 

@@ -402,13 +402,13 @@ public class JungleBeastA : AIBase
         float yDiff = Mathf.Abs(diff.y);
         diff.y = 0;
         float dis = diff.magnitude;
-        float ddd = Vector3.Angle(transform.forward,diff);
+        float enemyAngle = Vector3.Angle(transform.forward,diff);
         if (!Alert)
         {
             if (!CurrentEnemy.damage.Dead)
             {
                 
-                if ((dis<=5f&&yDiff<=4f)||(dis<=12f&&ddd<=90f&&yDiff<=4f))
+                if ((dis<=5f&&yDiff<=4f)||(dis<=12f&&enemyAngle<=90f&&yDiff<=4f))
                 {
                     AlertOthers();
                     ForceAlert();

@@ -123,12 +123,12 @@ public class Lion : AIBase
 		Vector3 dir = diff;
 		dir.y = 0f;
 		dir.Normalize();
-		float ddd = Vector3.Angle(diff,transform.forward);
+		float enemyAngle = Vector3.Angle(diff,transform.forward);
 		switch(ai_state)
 		{
 		case AIStates.alert_wait:
 			if (CharState == CharacterStates.Stand)
-			if (ddd>40f)
+			if (enemyAngle>40f)
 			{
 				character.LookDirection = diff;
 			}

@@ -415,11 +415,11 @@ public class Olad : AIBase {
 		// A dead boss makes no decisions; from here on the state flow is driven by GetDamage and
 		// UpdateStates.
 		if(damage.Dead) return;
-		// epsilon is the horizontal distance to the hero, and angle is how many degrees the hero
+		// dist is the horizontal distance to the hero, and angle is how many degrees the hero
 		// lies off the facing direction.
 		Vector3 diff = CurrentEnemy.transform.position - transform.position;
 		diff.y = 0;
-		float epsilon = diff.magnitude;
+		float dist = diff.magnitude;
 		Vector3 toEnemy = diff;
 		toEnemy.y = 0;
 		toEnemy.Normalize();
@@ -445,7 +445,7 @@ public class Olad : AIBase {
 		case AIStates.alert_chase:
 			// Runs when farther than 6 units and walks when closer; StartState reads ToggleWalk on
 			// entering Run to pick the walk or run animation.
-			if(epsilon > 6)
+			if(dist > 6)
 			{
 				character.ToggleWalk = false;
 			}
@@ -464,7 +464,7 @@ public class Olad : AIBase {
 				break;
 			}
 			// Within 4 units it switches to attacking and resets the attack count.
-			if(epsilon <= 4)
+			if(dist <= 4)
 			{
 				AttacCount = 0;
 				StartAIState(AIStates.alert_attack);
@@ -488,7 +488,7 @@ public class Olad : AIBase {
 				StartState(CharacterStates.PreAttack1);
 				AttackTime = Time.time;
 			}
-			if(CharState == CharacterStates.Stand && AIStateWaitedFor(2) && epsilon > 4)
+			if(CharState == CharacterStates.Stand && AIStateWaitedFor(2) && dist > 4)
 			{
 				StartAIState(AIStates.alert_chase);
 			}

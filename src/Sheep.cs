@@ -85,7 +85,7 @@ public class Sheep : AIBase {
 		
 		Vector3 diff = CurrentEnemy.transform.position - transform.position;
 		diff.y = 0;
-		float epsilon = diff.magnitude;
+		float dist = diff.magnitude;
 		Vector3 toEnemy = diff;
 		toEnemy.y = 0;
 		toEnemy.Normalize();
@@ -93,7 +93,7 @@ public class Sheep : AIBase {
 		switch(ai_state)
 		{
 		case AIStates.idle_wait:
-			if(!CurrentEnemy.damage.Dead && epsilon <= 3)
+			if(!CurrentEnemy.damage.Dead && dist <= 3)
 			{
 				// The flee point is on the side opposite the hero, at twice his distance; e.g. a
 				// hero 2 units east gives a target 4 units west.
@@ -110,7 +110,7 @@ public class Sheep : AIBase {
 			break;
 		
 			case AIStates.idle_job:
-			if(!CurrentEnemy.damage.Dead && epsilon <= 3)
+			if(!CurrentEnemy.damage.Dead && dist <= 3)
 			{
 				TargetMovePosition = transform.position - 2 * diff;
 				StartAIState(AIStates.alert_move_to_radius);
@@ -133,7 +133,7 @@ public class Sheep : AIBase {
 			
 			character.MoveDirection = toTarget;
 			
-			if(!CurrentEnemy.damage.Dead && epsilon <= 3)
+			if(!CurrentEnemy.damage.Dead && dist <= 3)
 			{
 				TargetMovePosition = transform.position - 2 * diff;
 				StartAIState(AIStates.alert_move_to_radius);
@@ -161,7 +161,7 @@ public class Sheep : AIBase {
 			
 			// Fleeing stops on reaching the point or once the hero is at least 5 units away, and
 			// the sheep then grazes again.
-			if(Vector3.Distance(transform.position,TargetMovePosition) <= 0.5f || epsilon >= 5)
+			if(Vector3.Distance(transform.position,TargetMovePosition) <= 0.5f || dist >= 5)
 			{
 				StartState(CharacterStates.Bored);
 				StartAIState(AIStates.idle_wait);

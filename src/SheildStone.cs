@@ -56,11 +56,11 @@ public class SheildStone : MonoBehaviour {
 		//dead
 		if(damage.Dead)
 		{
-			GameObject Particle=Instantiate(DestroyParticle1) as GameObject;
+			GameObject destroyParticle=Instantiate(DestroyParticle1) as GameObject;
 			
-			Particle.transform.position=transform.position;
+			destroyParticle.transform.position=transform.position;
 			
-			Destroy(Particle,2.0f);
+			Destroy(destroyParticle,2.0f);
 			
 			TargetDamage.SheildEffect-=SheildEffect;
 			Destroy(Beam);

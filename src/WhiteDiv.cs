@@ -465,7 +465,7 @@ public class WhiteDiv : AIBase
 
         Vector3 dir = CurrentEnemy.transform.position - transform.position;
         dir.y = 0;
-        float des = dir.magnitude;
+        float dist = dir.magnitude;
         Vector3 dirN = dir;
         dirN.y = 0;
         dirN.Normalize();
@@ -485,7 +485,7 @@ public class WhiteDiv : AIBase
                         StartAIState(AIStates.alert_chase);
                     }
 
-                    if (des <= 4.0f)
+                    if (dist <= 4.0f)
                     {
                         AttacCount = 0;
                         StartAIState(AIStates.alert_attack);
@@ -510,7 +510,7 @@ public class WhiteDiv : AIBase
                         break;
                     }
 
-                    if (des <= 4.0f)
+                    if (dist <= 4.0f)
                     {
                         AttacCount = 0;
                         StartAIState(AIStates.alert_attack);
@@ -561,7 +561,7 @@ public class WhiteDiv : AIBase
 
                     if (CharState == CharacterStates.Stand)
                         if (AIStateWaitedFor(2.0f))
-                            if (des > 4.0f)
+                            if (dist > 4.0f)
                             {
                                 StartAIState(AIStates.alert_chase);
                                 break;
@@ -811,13 +811,13 @@ public class WhiteDiv : AIBase
     public override void GetDamage(float d, Vector3 point, Vector3 dir, DamageTypes dType)
     {
         //Spawn
-        float dmgPercentLast = damage.Damage / damage.MaxDamage;
-        float dmgPercent = damage.LastDamage / damage.MaxDamage;
+        float dmgPercent = damage.Damage / damage.MaxDamage;
+        float dmgPercentLast = damage.LastDamage / damage.MaxDamage;
         float[] spawnArr = { 0.2f, 0.3f, 0.5f, 0.7f, 0.9f };
         int[] spawnNumArr = { 4, 3, 3, 2, 2 };
         for (int i = 0; i < 5; i++)
         {
-            if (dmgPercentLast <= spawnArr[i] && dmgPercent > spawnArr[i])
+            if (dmgPercent <= spawnArr[i] && dmgPercentLast > spawnArr[i])
             {
                 EnmFactory.Spawn(spawnNumArr[i]);
                 break;

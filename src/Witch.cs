@@ -187,7 +187,7 @@ public class Witch : AIBase
         if (damage.Dead) return;
         Vector3 dir = CurrentEnemy.transform.position - transform.position;
         dir.y = 0;
-        float des = dir.magnitude;
+        float dist = dir.magnitude;
         Vector3 dirN = dir;
         dirN.y = 0;
         dirN.Normalize();
@@ -231,7 +231,7 @@ public class Witch : AIBase
 
                         }
 
-                    if (des <= 4)
+                    if (dist <= 4)
                     {
                         Teleport();
                     }
@@ -252,7 +252,7 @@ public class Witch : AIBase
                     dir.Normalize();
                     character.MoveDirection = dir;
 
-                    if ((Vector3.Distance(transform.position, TargetMovePosition) <= 0.5f) || des >= 10)
+                    if ((Vector3.Distance(transform.position, TargetMovePosition) <= 0.5f) || dist >= 10)
                     {
                         StartAIState(AIStates.alert_wait);
                     }
@@ -300,12 +300,12 @@ public class Witch : AIBase
 
     public override void GetDamage(float d, Vector3 point, Vector3 dir, DamageTypes dType)
     {
-        float dmgPercentLast = damage.Damage / damage.MaxDamage;
-        float dmgPercent = damage.LastDamage / damage.MaxDamage;
+        float dmgPercent = damage.Damage / damage.MaxDamage;
+        float dmgPercentLast = damage.LastDamage / damage.MaxDamage;
         float[] spawnArr = { 0.1f, 0.3f, 0.5f, 0.7f, 0.9f };
         for (int i = 0; i < 5; i++)
         {
-            if (dmgPercentLast <= spawnArr[i] && dmgPercent > spawnArr[i])
+            if (dmgPercent <= spawnArr[i] && dmgPercentLast > spawnArr[i])
             {
                 EnmFactory.Spawn(1);
                 break;
