@@ -165,11 +165,11 @@ public CameraTrigger CurrentCamTrigger;
 	
 		}
 
-	public void StartFocus(Transform pos, float speed){
+	public void StartFocus(Transform focus, float speed){
 			LastPosition=transform.position;
 			LastRotation=transform.rotation;
 			SlideTimer=0;
-			FocusTransform=pos;
+			FocusTransform=focus;
 			SlideSpeed=speed;	
 			state=CameraStates.FocusOnPoint;
 			}
@@ -211,17 +211,17 @@ public CameraTrigger CurrentCamTrigger;
 			break;
 				case CameraStates.FollowTwo:
 						
-								float r1=0.01f;
-								float r2=1.2f;
+								float minPullBack=0.01f;
+								float maxPullBack=1.2f;
 
 								Vector3 mPos=Vector3.Lerp(Hero.MainHero.transform.position, SecondTarget.position, 0.5f);
 								// The camera pulls back as the two targets separate. The pull-back
 								// is 3% of their distance, clamped to 0.01 to 1.2 and added to
 								// DistanceFactor, so two targets 20 units apart add 0.6.
-								float Dis=0.03f*Vector3.Distance(Hero.MainHero.transform.position, SecondTarget.position);
+								float pullBack=0.03f*Vector3.Distance(Hero.MainHero.transform.position, SecondTarget.position);
 						
-								Dis=Mathf.Clamp(Dis, r1, r2);
-						transform.position=mPos+(Dis+DistanceFactor)*FinalCamOffsetPos;
+								pullBack=Mathf.Clamp(pullBack, minPullBack, maxPullBack);
+						transform.position=mPos+(pullBack+DistanceFactor)*FinalCamOffsetPos;
 								transform.forward=mPos-transform.position;			
 						
 			break;
@@ -232,13 +232,13 @@ public CameraTrigger CurrentCamTrigger;
 						// The target's height is cut to a tenth so the camera looks across at it
 						// almost level.
 						SecondPos.y=0.1f*SecondPos.y;
-						Vector3 tPos=SecondPos-Hero.MainHero.transform.position;
-						tPos.y=0;
-						tPos.Normalize();
+						Vector3 toSecond=SecondPos-Hero.MainHero.transform.position;
+						toSecond.y=0;
+						toSecond.Normalize();
 						camera.fieldOfView=60f;
 						// Places the camera 4 units behind the hero, on the side away from the
 						// second target, plus the scaled offset.
-						transform.position=Hero.MainHero.transform.position-4f*tPos+DistanceFactor*FinalCamOffsetPos;
+						transform.position=Hero.MainHero.transform.position-4f*toSecond+DistanceFactor*FinalCamOffsetPos;
 						transform.forward=SecondPos-transform.position;
 				break;
 				

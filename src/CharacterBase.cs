@@ -1004,23 +1004,23 @@ public class CharacterBase : MonoBehaviour
 		}
 	}
 	
-	public void StartAnimation(string anim, float ll, float spd)
+	public void StartAnimation(string anim, float fadeLength, float spd)
 	{
-		animation.CrossFade(anim, ll);
+		animation.CrossFade(anim, fadeLength);
 		animation[anim].speed = spd;
 	}
 	
-	public void StartAnimationUp(string anim, float ll, float spd)
+	public void StartAnimationUp(string anim, float fadeLength, float spd)
 	{
 		animation[anim].layer = 1;
 		animation[anim].AddMixingTransform(transform.Find("Root/Upper"));
 		animation[anim].speed = spd;
 	}
 	
-	public void StartAnimationLow(string anim, float ll, float spd)
+	public void StartAnimationLow(string anim, float fadeLength, float spd)
 	{
 		animation[anim].AddMixingTransform(transform.Find("Root/Lower"));
-		animation.CrossFade(anim, ll);
+		animation.CrossFade(anim, fadeLength);
 		animation[anim].speed = spd;
 	}
 	

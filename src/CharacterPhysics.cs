@@ -115,11 +115,11 @@ public class CharacterPhysics : MonoBehaviour
 
 			GroundNormal = GroundHit.normal;
 
-			Vector3 CurVec3 = GroundHit.normal;
+			Vector3 flatNormal = GroundHit.normal;
 			
-			CurVec3.y = 0;
+			flatNormal.y = 0;
 			
-			GroundNormalAngle = 90-Vector3.Angle(CurVec3,GroundHit.normal);
+			GroundNormalAngle = 90-Vector3.Angle(flatNormal,GroundHit.normal);
 
 			GroundPoint = GroundHit.point;
 		}

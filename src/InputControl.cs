@@ -54,13 +54,13 @@ public class InputControl:MonoBehaviour {
         Throw = false;
 
         Vector3 forwardForce;
-        Vector3 hoirzontalForce;
+        Vector3 horizontalForce;
         forwardForce = CameraControl.MainCamera.transform.forward;
         forwardForce.y = 0;
         forwardForce.Normalize();
 
-        hoirzontalForce = forwardForce;
-        hoirzontalForce = Quaternion.Euler(new Vector3(0, 90, 0)) * forwardForce;
+        horizontalForce = forwardForce;
+        horizontalForce = Quaternion.Euler(new Vector3(0, 90, 0)) * forwardForce;
 
         Quaternion yRotate = Quaternion.Euler(new Vector3(0, CameraControl.MainCamera.transform.eulerAngles.y, 0));
 
@@ -91,13 +91,13 @@ public class InputControl:MonoBehaviour {
 
             if (Input.GetKey(KeyCode.RightArrow))
             {
-                MoveDirection += hoirzontalForce;
+                MoveDirection += horizontalForce;
             }
             else
             {
                 if (Input.GetKey(KeyCode.LeftArrow))
                 {
-                    MoveDirection += -hoirzontalForce;
+                    MoveDirection += -horizontalForce;
                 }
             }
             Jump = Input.GetKeyDown(KeyCode.Space);

@@ -37,7 +37,7 @@ public class JoystickButton : MonoBehaviour {
 		Pressed=false;
 		
 		FinalSize=Size;
-		Vector2 FinalPosition=new Vector2(Position.x*Screen.width,Position.y*Screen.height);
+		Vector2 center=new Vector2(Position.x*Screen.width,Position.y*Screen.height);
 		
 		if(Active)
 		{
@@ -49,7 +49,7 @@ public class JoystickButton : MonoBehaviour {
 					Vector2 point=touch.position;
 					point.y=Screen.height-point.y;
 					
-					if(Vector2.Distance(point,FinalPosition)<=0.5f*FinalSize.x*Screen.width)
+					if(Vector2.Distance(point,center)<=0.5f*FinalSize.x*Screen.width)
 					{
 						Hold=true;
 						if(!PreHold)

@@ -15,9 +15,9 @@ public class MenuHero : MonoBehaviour {
 	void Update () {
 	}
 	
-	public void StartAnimation(string anim,float ll,float spd)
+	public void StartAnimation(string anim,float fadeLength,float spd)
 	{
-		animation.CrossFade(anim,ll);
+		animation.CrossFade(anim,fadeLength);
 		animation[anim].speed=spd;
 	}
 }
