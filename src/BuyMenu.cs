@@ -108,7 +108,7 @@ public class BuyMenu : Menu
         }
         bool[] weapons = Inventory.PlayerInventory.Weapons;
         bool[] weaponInStore = Inventory.PlayerInventory.WeaponInStore;
-        bool[] armoParts = Inventory.PlayerInventory.ArmorParts;
+        bool[] armorParts = Inventory.PlayerInventory.ArmorParts;
         for (int i = 0; i < GlobalContent.MainGlobalContent.WeaponPrefabs.Length; i++)
         {
             if (!weapons[i] && weaponInStore[i])
@@ -132,7 +132,7 @@ public class BuyMenu : Menu
 
             for (int i = 0; i < GlobalContent.MainGlobalContent.ArmorPartPrefabs.Length; i++)
             {
-                if (!armoParts[i])
+                if (!armorParts[i])
                 {
                     ButtonsList["Weapon" + (num + 1).ToString()].Image = GlobalContent.MainGlobalContent.ArmorPartPrefabs[i].Icon1;
                     ButtonsList["Weapon" + (num + 1).ToString()].InActive = false;

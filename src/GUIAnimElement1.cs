@@ -39,9 +39,9 @@ public class GUIAnimElement1 : MonoBehaviour
 			Destroy(gameObject);
 		}
 		
-		float DP = Life / LifeTime;
-		Scale = Mathf.Lerp(StartScale, EndScale, DP);
-		TextColor = Color.Lerp(StartTextColor, EndTextColor, DP);
+		float t = Life / LifeTime;
+		Scale = Mathf.Lerp(StartScale, EndScale, t);
+		TextColor = Color.Lerp(StartTextColor, EndTextColor, t);
 
 		transform.position += Time.deltaTime * Velocity;
 	}

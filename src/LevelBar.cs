@@ -23,7 +23,7 @@ public class LevelBar : Button
             Vector2 size = transform.localScale, halfsize = 0.5f * size;
             float x, y;
             Rect rect;
-            Texture Texture;
+            Texture texture;
             x = (transform.position.x - halfsize.x) * Screen.width;
             y = (transform.position.y - halfsize.y) * Screen.height;
             rect = new Rect(x, y, size.x * Screen.width, size.y * Screen.height);
@@ -34,10 +34,10 @@ public class LevelBar : Button
             {
                 GUI.color = ImageColor * 0.3f;
             }
-            Texture = Background;
-            if (Texture != null)
+            texture = Background;
+            if (texture != null)
             {
-                GUI.DrawTexture(rect, Texture);
+                GUI.DrawTexture(rect, texture);
             }
 
             GUI.color = ImageColor;

@@ -130,13 +130,13 @@ public class SellMenu : Menu
 			ButtonsList["Weapon" + (i + 1).ToString()].Selected = false;
         }
 
-        bool[] ws = Inventory.PlayerInventory.Weapons;
-		bool[] as_ = Inventory.PlayerInventory.ArmorParts;
+        bool[] weapons = Inventory.PlayerInventory.Weapons;
+		bool[] armorParts = Inventory.PlayerInventory.ArmorParts;
         // Owned weapons fill slots first, in catalog order. For example, owning weapons 0 and 2
         // gives codes 30 and 32 in slots Weapon1 and Weapon2.
         for (int i = 0; i < GlobalContent.MainGlobalContent.WeaponPrefabs.Length; i++)
         {
-            if (ws[i])
+            if (weapons[i])
             {
                 ButtonsList["Weapon" + (num+1).ToString()].Image = GlobalContent.MainGlobalContent.WeaponPrefabs[i].Icon1;
                 ButtonsList["Weapon" + (num+1).ToString()].InActive = false;
@@ -162,7 +162,7 @@ public class SellMenu : Menu
         {
             // Owned armor parts come last. All three groups together must fit in the 20 slot
             // buttons.
-            if (as_[i])
+            if (armorParts[i])
             {
                 ButtonsList["Weapon" + (num + 1).ToString()].Image = GlobalContent.MainGlobalContent.ArmorPartPrefabs[i].Icon1;
                 ButtonsList["Weapon" + (num + 1).ToString()].InActive = false;

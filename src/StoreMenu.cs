@@ -171,10 +171,10 @@ public class StoreMenu : Menu
 		}
 		else
 		{
-			int iden;
-			int.TryParse (ButtonsList["Price5"].Text.ToString(), out iden);
-			iden--;
-			ButtonsList["Price5"].Text = iden.ToString();
+			int viewsLeft;
+			int.TryParse (ButtonsList["Price5"].Text.ToString(), out viewsLeft);
+			viewsLeft--;
+			ButtonsList["Price5"].Text = viewsLeft.ToString();
 		}
 	}
 }
