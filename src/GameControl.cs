@@ -198,7 +198,7 @@ Boxs that enemies and hero should push. (for exampte barrel or vase)
         if (FrameCount > 100)
         {
             AvgFps = FpsSum / FrameCount;
-            AvgDelta = (float)DeltaSum / FrameCount;
+            AvgDelta = DeltaSum / FrameCount;
             FpsSum = 0;
             FrameCount = 0;
             DeltaSum = 0;

@@ -14,7 +14,7 @@ public class GameOverMenu : Menu
     void Start()
     {
         FadeSystem.CurrentFadeSystem.StartFadeIn(0.4f);
-        ButtonsList["BtnExit"].ButtonClicked += new Button.ButtonEvent(ExitGame);
+        ButtonsList["BtnExit"].ButtonClicked += ExitGame;
 
         Show();
         int lastLevel = PlayerPrefs.GetInt("LastLevel");

@@ -21,7 +21,7 @@ public class GeneralHelper:MonoBehaviour {
 
         sec = t.Seconds.ToString();
 
-        mil = ((int)(t.Milliseconds / 10)).ToString();
+        mil = (t.Milliseconds / 10).ToString();
 
         if (min.Length < 2) {
             min = "0" + min;

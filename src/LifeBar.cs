@@ -60,7 +60,7 @@ public class LifeBar : MonoBehaviour {
 		{
 		
 		        
-			  Vector2 pos=Position-0.5f*new Vector2(Size.x,Size.y);
+			  Vector2 pos=Position-0.5f*Size;
 		        
 			  
 		        GUI.DrawTexture(new Rect(pos.x*Screen.width,pos.y*Screen.height,Size.x*Screen.width,Size.y*Screen.height),LifeBarBack1);

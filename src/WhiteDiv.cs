@@ -602,12 +602,12 @@ public class WhiteDiv : AIBase
 
                 if (!character.ToggleWalk)
                 {
-                    StartAnimation("RostamRun1", 0.2f, (float)(character.MaxWalkSpeed / 2000.0f));
+                    StartAnimation("RostamRun1", 0.2f, character.MaxWalkSpeed / 2000.0f);
                 }
 
                 else
                 {
-                    StartAnimation("RostamWalk1", 0.2f, (float)(character.MaxWalkSpeed / 5000.0f));
+                    StartAnimation("RostamWalk1", 0.2f, character.MaxWalkSpeed / 5000.0f);
                 }
 
                 break;
