@@ -299,8 +299,7 @@ break;
 				Destroy(impact, 1f);
 		
 				e.ApplyDamage(FistDamage, transform.position, transform.forward, DamageTypes.None);
-					float Pitch=Random.Range(0.7f,1.3f);
-					audio.pitch=Pitch;
+					audio.pitch=Random.Range(0.7f,1.3f);
 					audio.PlayOneShot(SoundGallery.MainSoundGallery.SoundList["Hit1"]);
 					}
 			

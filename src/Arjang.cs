@@ -206,7 +206,6 @@ public class Arjang : AIBase
 			if(BestAttackTarget!=null)
 			{
 				Vector3 dir = BestAttackTarget.position - transform.position;
-				float dist = dir.magnitude;
 				dir.y = 0;
 				dir.Normalize();
 				character.LookDirection = dir;
@@ -590,8 +589,7 @@ public class Arjang : AIBase
 				Destroy(splash, 1);
 				
 				h.ApplyDamage(FistDamage, transform.position, transform.forward, DamageTypes.None);
-				float p = UnityEngine.Random.Range(0.7f, 1.3f);
-				audio.pitch = p;
+				audio.pitch = UnityEngine.Random.Range(0.7f, 1.3f);
 				audio.PlayOneShot(SoundGallery.MainSoundGallery.SoundList["Hit1"]);
 			}
 		}

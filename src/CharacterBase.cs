@@ -177,9 +177,7 @@ public class CharacterBase : MonoBehaviour
 			
 			d.ApplyDamage(FistDamage, transform.position, transform.forward, DamageTypes.None);
 			
-			float rPitch = Random.Range(0.7f, 1.3f);
-			
-			audio.pitch = rPitch;
+			audio.pitch = Random.Range(0.7f, 1.3f);
 			
 			audio.PlayOneShot(SoundGallery.MainSoundGallery.SoundList["Hit1"]);
 			PowerAmount += 0.3f;

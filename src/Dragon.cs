@@ -180,15 +180,6 @@ public class Dragon : AIBase
 		if(damage.Dead)
 			return;
 		
-		Vector3 TargetPosition = CurrentEnemy.transform.position - transform.position;
-		TargetPosition.y = 0;
-      	float DistanceToTarget = TargetPosition.magnitude;
-      
-	  	Vector3 TargetDirection = TargetPosition;
-	  	TargetDirection.y = 0;
-		
-	  	TargetDirection.Normalize();
-
 		switch(ai_state)
 		{
 		case AIStates.alert_wait_to_attack:

@@ -17,8 +17,7 @@ public class FallArea : MonoBehaviour {
 		if( coll.gameObject.tag == "Player")
 		{
 			Vector3 pos = coll.transform.position;
-			Vector3 plPos = transform.position;
-			pos.y = plPos.y + 0.1f;
+			pos.y = transform.position.y + 0.1f;
 			Hero.MainHero.StartState( CharacterStates.DeathFall);
 			GameControl.MainGameControl.KillPlayer();
 		}

@@ -24,7 +24,6 @@ public class FlameBall : MonoBehaviour {
 	void Update () {
 		scale += 2.0f * Time.deltaTime;
 		transform.localScale = scale * Vector3.one;
-		float dis = Time.deltaTime * speed;
 		int mask = ~(1 << 2);
 		Collider[] c = Physics.OverlapSphere( transform.position, 1, mask);
 		for( int i = 0; i < c.Length; ++i)

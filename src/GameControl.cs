@@ -117,7 +117,7 @@ Boxs that enemies and hero should push. (for exampte barrel or vase)
         //Player
         if (Hero.MainHero == null)
         {
-            GameObject go = (GameObject)Instantiate(this.HeroPrefab);
+            Instantiate(this.HeroPrefab);
             this.SpawnPlayer();
         }
         FadeSystem.CurrentFadeSystem.StartFadeIn(6.0f);

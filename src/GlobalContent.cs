@@ -47,8 +47,7 @@ public class GlobalContent:MonoBehaviour {
     {
         MainGlobalContent = this;
 
-        int levelNum = PlayerPrefs.GetInt("LevelNum");
-        CurrentLevel = LevelInfos[levelNum]; 
+        CurrentLevel = LevelInfos[PlayerPrefs.GetInt("LevelNum")]; 
 
 
         MusicEnable = true;

@@ -66,7 +66,7 @@ public class Hero : CharacterBase
 		MaxPowerAmount = 5f+2*Inventory.PlayerInventory.Upgrades[3];
 		PowerAmount = MaxPowerAmount;
 
-		FistDamage = 1f+0.2f*Inventory.PlayerInventory.Upgrades[1];;
+		FistDamage = 1f+0.2f*Inventory.PlayerInventory.Upgrades[1];
 	}
 
 	// Update is called once per frame
@@ -107,11 +107,6 @@ public class Hero : CharacterBase
 					
 					if(Vector3.Angle(-FrontNormal, character.MoveDirection) <= 60)
 					{
-
-						Vector3 calcPosition = character.FrontPoint - character.MoveDirection;
-
-						calcPosition.y = transform.position.y;
-	
 						character.LookDirection = -FrontNormal;
 						
 						character.MoveDirection = -FrontNormal;
@@ -127,7 +122,7 @@ public class Hero : CharacterBase
 			}
 			
 			CmdAttack = InputControl.MainInputControl.Attack;
-			CmdAttackHold = InputControl.MainInputControl.AttackHold;;
+			CmdAttackHold = InputControl.MainInputControl.AttackHold;
 			CmdAttack2 = InputControl.MainInputControl.Attack2;
 			CmdJump = InputControl.MainInputControl.Jump;
 			CmdThrow = InputControl.MainInputControl.Throw;

@@ -59,7 +59,6 @@ public class InputControl:MonoBehaviour {
         forwardForce.y = 0;
         forwardForce.Normalize();
 
-        horizontalForce = forwardForce;
         horizontalForce = Quaternion.Euler(new Vector3(0, 90, 0)) * forwardForce;
 
         Quaternion yRotate = Quaternion.Euler(new Vector3(0, CameraControl.MainCamera.transform.eulerAngles.y, 0));

@@ -333,7 +333,6 @@ public class JungleBeastA : AIBase
             if (BestAttackTarget!=null)
             {
             Vector3 d = BestAttackTarget.position - transform.position;
-            float dis = d.magnitude;
             d.y =0f;
             d.Normalize();
             character.LookDirection = d;
@@ -360,7 +359,6 @@ public class JungleBeastA : AIBase
             if (BestAttackTarget!=null)
             {
                 Vector3 d = BestAttackTarget.position - transform.position;
-                float dis = d.magnitude;
                 d.y =0f;
                 d.Normalize();
                 character.LookDirection = d;

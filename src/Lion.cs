@@ -69,7 +69,6 @@ public class Lion : AIBase
 			if (BestAttackTarget!=null)
 			{
 				Vector3 d = BestAttackTarget.position - transform.position;
-				float dis = d.magnitude;
 				d.y =0f;
 				d.Normalize();
 				character.LookDirection = d;
@@ -252,8 +251,7 @@ public class Lion : AIBase
 			g.transform.position = transform.position + new Vector3(0f, 1.8f, 0f) + (0.5f+MaxHitDistance)*dir;
 			Destroy(g,1f);
 			d.ApplyDamage(FistDamage, transform.position, transform.forward, DamageTypes.None);
-			float pitch = UnityEngine.Random.Range(0.7f, 1.3f);
-			audio.pitch = pitch;
+			audio.pitch = UnityEngine.Random.Range(0.7f, 1.3f);
 			audio.PlayOneShot(SoundGallery.MainSoundGallery.SoundList["Hit1"]);
 		}
 	}

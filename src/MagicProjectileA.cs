@@ -21,7 +21,6 @@ public class MagicProjectileA : MonoBehaviour {
 		scale+=2f*Time.deltaTime;
 		transform.localScale=scale*Vector3.one;
 		
-		float move=Time.deltaTime*speed;
 		
 		Collider[] Colliders=Physics.OverlapSphere(transform.position,0.4f);
 		

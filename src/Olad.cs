@@ -762,8 +762,7 @@ public class Olad : AIBase {
 							
 				// Pitch is randomised between 0.7 and 1.3 so repeated hits sound different; it
 				// stays set on the audio source for later sounds.
-				float pitch = Random.Range(0.7f,1.3f);
-				audio.pitch = pitch;
+				audio.pitch = Random.Range(0.7f,1.3f);
 				audio.PlayOneShot(SoundGallery.MainSoundGallery.SoundList["Hit1"]);
 			}
 		}

@@ -86,9 +86,6 @@ public class Sheep : AIBase {
 		Vector3 diff = CurrentEnemy.transform.position - transform.position;
 		diff.y = 0;
 		float dist = diff.magnitude;
-		Vector3 toEnemy = diff;
-		toEnemy.y = 0;
-		toEnemy.Normalize();
 		
 		switch(ai_state)
 		{

@@ -23,7 +23,6 @@ public class ShockWaveProjectile : MonoBehaviour {
 		if(!stop)
 		{
 		Radius+=Time.deltaTime;
-		float move=Time.deltaTime*speed;
 		
 		transform.position+=Time.deltaTime*speed*forward;
 		

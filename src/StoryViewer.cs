@@ -49,8 +49,7 @@ public class StoryViewer : Menu
         FadeSystem.CurrentFadeSystem.Clear();
         FadeSystem.CurrentFadeSystem.StartFadeIn(2);
 
-		string nmae = PlayerPrefs.GetString("CurrentStory");
-		CurrentStory = StoryList[nmae];
+		CurrentStory = StoryList[PlayerPrefs.GetString("CurrentStory")];
 
         int num = PlayerPrefs.GetInt("LevelNum");
         // A zero-based LevelNum of 0 gives Level1; this is used only when the story has no

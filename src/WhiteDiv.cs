@@ -198,7 +198,6 @@ public class WhiteDiv : AIBase
                     if (BestAttackTarget != null)
                     {
                         Vector3 dir = BestAttackTarget.position - transform.position;
-                        float dist = dir.magnitude;
                         dir.y = 0;
                         dir.Normalize();
                         character.LookDirection = dir;
@@ -466,9 +465,6 @@ public class WhiteDiv : AIBase
         Vector3 dir = CurrentEnemy.transform.position - transform.position;
         dir.y = 0;
         float dist = dir.magnitude;
-        Vector3 dirN = dir;
-        dirN.y = 0;
-        dirN.Normalize();
 
         float enemyAngle = Vector3.Angle(dir, transform.forward);
 
@@ -903,8 +899,7 @@ public class WhiteDiv : AIBase
 
             dc.ApplyDamage(FistDamage, transform.position, transform.forward, DamageTypes.None);
 
-            float r = Random.Range(0.7f, 1.3f);
-            audio.pitch = r;
+            audio.pitch = Random.Range(0.7f, 1.3f);
 
             audio.PlayOneShot(SoundGallery.MainSoundGallery.SoundList["Hit1"]);
         }

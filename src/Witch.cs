@@ -117,7 +117,6 @@ public class Witch : AIBase
                     if (BestAttackTarget != null)
                     {
                         Vector3 dir = BestAttackTarget.position - transform.position;
-                        float dist = dir.magnitude;
                         dir.y = 0;
                         dir.Normalize();
                         character.LookDirection = dir;
@@ -188,11 +187,6 @@ public class Witch : AIBase
         Vector3 dir = CurrentEnemy.transform.position - transform.position;
         dir.y = 0;
         float dist = dir.magnitude;
-        Vector3 dirN = dir;
-        dirN.y = 0;
-        dirN.Normalize();
-
-        float enemyAngle = Vector3.Angle(dir, transform.forward);
 
         switch (ai_state)
         {
