@@ -548,7 +548,7 @@ public class Arjang : AIBase
 		float[] thresholds = {0.2f, 0.3f, 0.5f, 0.7f, 0.9f};
 		int[] enemycount = {2, 2, 2, 1, 1};
 		
-		for(int i=0;i<5;i++)
+		for(int i=0;i<thresholds.Length;i++)
 		{
 			if(currDamage <= thresholds[i] && lastDamage > thresholds[i])
 			{

@@ -346,7 +346,7 @@ public class Dragon : AIBase
 
 		float[] breakPoints = new float[]{0.1f, 0.3f, 0.5f, 0.7f, 0.9f};
 
-		for(int i = 0; i < 5; i++)
+		for(int i = 0; i < breakPoints.Length; i++)
 		{
 			if(CurDamage <= breakPoints[i] && LastCurDamage > breakPoints[i])
 			{

@@ -30,7 +30,7 @@ public class Hero : CharacterBase
 	{
 		AnimPack.CopyClips(animation);
 
-		damage.MaxDamage = 10f+2*Inventory.PlayerInventory.Upgrades[0];
+		damage.MaxDamage = 10f+2*Inventory.PlayerInventory.Upgrades[(int)UpgradeType.LifeUpgrade];
 
 		for(int i = 0; i < 5; i++)
 		{
@@ -63,7 +63,7 @@ public class Hero : CharacterBase
 			ChangeCurrentWeapon();
 		}
 		
-		MaxPowerAmount = 5f+2*Inventory.PlayerInventory.Upgrades[3];
+		MaxPowerAmount = 5f+2*Inventory.PlayerInventory.Upgrades[(int)UpgradeType.AirStompUpgrage];
 		PowerAmount = MaxPowerAmount;
 
 		FistDamage = 1f+0.2f*Inventory.PlayerInventory.Upgrades[1];

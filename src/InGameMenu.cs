@@ -18,7 +18,7 @@ public class InGameMenu : Menu
     // Update is called once per frame
     void Update()
     {
-        ButtonsList["ItemMeat"].Text = Inventory.PlayerInventory.ItemCount[1].ToString();
+        ButtonsList["ItemMeat"].Text = Inventory.PlayerInventory.ItemCount[(int)Items.Meat].ToString();
         ButtonsList["ItemDager"].Text = Inventory.PlayerInventory.ItemCount[4].ToString();
         ButtonsList["ItemGold"].Text = Inventory.PlayerInventory.Gold.ToString();
 

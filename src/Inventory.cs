@@ -201,8 +201,8 @@ public class Inventory {
         }
 
 
-        Weapons[0] = true;
-        WeaponInStore[0] = true;
+        Weapons[(int)global::Weapons.CopperSword] = true;
+        WeaponInStore[(int)global::Weapons.CopperSword] = true;
 
         Upgrades = new int[UpgradeGallery.NumberOfUpgrades];
         for (int i = 0; i < UpgradeGallery.NumberOfUpgrades; i++)

@@ -708,7 +708,7 @@ public class Olad : AIBase {
 		// below it. Thresholds are tried from lowest up and the loop stops at the first match, so
 		// one hit spawns at most once. Example: going from 0.95 to 0.25 fails the 0.2 check and
 		// passes the 0.3 check, spawning 2.
-		for(int i=0; i< 5; i ++)
+		for(int i=0; i< damwaves.Length; i ++)
 		{
 			if(normalDmg <= damwaves[i] && NormalDmgLast > damwaves[i])
 			{

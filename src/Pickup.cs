@@ -75,7 +75,7 @@ public class Pickup : MonoBehaviour {
 		
 		if(ItemName=="Meat")
 		{
-			GameControl.MainGameControl.PlayerInventory.ItemCount[1]++;
+			GameControl.MainGameControl.PlayerInventory.ItemCount[(int)Items.Meat]++;
 			return true;
 		}
 		

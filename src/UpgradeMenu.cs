@@ -39,7 +39,7 @@ public class UpgradeMenu : Menu
 		}
 
         bool upgradeChanged = false;
-        for (int i = 0; i < 4; i++)
+        for (int i = 0; i < UpgradeGallery.NumberOfUpgrades; i++)
         {
             for (int j = 0; j < 3; j++)
             {
@@ -73,7 +73,7 @@ public class UpgradeMenu : Menu
     {
         ButtonsList["BtnUpgrade"].InActive = false;
 
-        for (int i = 0; i < 4; i++)
+        for (int i = 0; i < UpgradeGallery.NumberOfUpgrades; i++)
         {
             for (int j = 0; j < 3; j++)
             {

@@ -811,7 +811,7 @@ public class WhiteDiv : AIBase
         float dmgPercentLast = damage.LastDamage / damage.MaxDamage;
         float[] spawnArr = { 0.2f, 0.3f, 0.5f, 0.7f, 0.9f };
         int[] spawnNumArr = { 4, 3, 3, 2, 2 };
-        for (int i = 0; i < 5; i++)
+        for (int i = 0; i < spawnArr.Length; i++)
         {
             if (dmgPercent <= spawnArr[i] && dmgPercentLast > spawnArr[i])
             {

@@ -297,7 +297,7 @@ public class Witch : AIBase
         float dmgPercent = damage.Damage / damage.MaxDamage;
         float dmgPercentLast = damage.LastDamage / damage.MaxDamage;
         float[] spawnArr = { 0.1f, 0.3f, 0.5f, 0.7f, 0.9f };
-        for (int i = 0; i < 5; i++)
+        for (int i = 0; i < spawnArr.Length; i++)
         {
             if (dmgPercent <= spawnArr[i] && dmgPercentLast > spawnArr[i])
             {
