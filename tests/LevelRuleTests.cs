@@ -3,7 +3,7 @@ using Example;
 using UnityEngine;
 using Xunit;
 
-//the rules the level jobs rest on, where a slip would cost the player his life, his items or his progress
+//the rules the levels rest on, where a slip would cost the player his life, his items or his progress
 public class LevelRuleTests : LevelTest
 {
     [Fact]

@@ -75,7 +75,7 @@ public abstract class LevelTest : GameTest
     }
 }
 
-//one short test for each job of the levels (DESIGN.md section 6, jobs 13-23 and 26), played as a player would
+//one short test for each thing the levels do, played as a player would
 public class LevelTests : LevelTest
 {
     [Fact]

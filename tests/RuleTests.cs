@@ -2,7 +2,7 @@ using Example;
 using UnityEngine;
 using Xunit;
 
-//the rules the menu jobs rest on, where a slip would cost the player gold, items or progress
+//the rules the menus rest on, where a slip would cost the player gold, items or progress
 public class RuleTests : GameTest
 {
     [Fact]

@@ -2,8 +2,8 @@ using Example;
 using UnityEngine;
 using Xunit;
 
-//one short test for each job of the menus (DESIGN.md section 6), played as a player would
-public class JobTests : GameTest
+//one short test for each thing the menus do, played as a player would
+public class MenuTests : GameTest
 {
     [Fact]
     public void Start_OpensTheMainMenuWithItsGold()
